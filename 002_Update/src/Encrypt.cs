@@ -244,9 +244,8 @@ namespace Update
 
             for (int i = 0; i < inArray.Length; i++)
             {
-                // The "x" format drops leading zeros, so bytes below 0x10 give one digit and the
-                // result can be shorter than 32 characters.
-                outString += inArray[i].ToString("x");
+                // Two lowercase hex digits a byte, so the result is always 32 characters.
+                outString += inArray[i].ToString("x2");
             }
             return outString;
         }
@@ -259,7 +258,7 @@ namespace Update
         public static string StrToMD5_32(string ConvertString)
         {
             System.Security.Cryptography.MD5CryptoServiceProvider md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
-            // Gives 32 uppercase hex digits, unlike the lowercase unpadded form of StrToMd5_32.
+            // Gives 32 uppercase hex digits, unlike the lowercase form of StrToMd5_32.
             string t2 = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ConvertString))).Replace("-", "");
             return t2;
         }

@@ -110,13 +110,13 @@ namespace Update
 
 
 
-        private static string DataSource = Encrypt.JieMi("ENCODED_DB_HOST");
+        private static string DataSource = Encrypt.JieMi(appconfig.GetAppSettings("ENCODED_DB_HOST"));
 
-        private static string dbName = Encrypt.JieMi("ENCODED_DB_NAME");
+        private static string dbName = Encrypt.JieMi(appconfig.GetAppSettings("ENCODED_DB_NAME"));
 
-        private static string User = Encrypt.JieMi("ENCODED_DB_USER");
+        private static string User = Encrypt.JieMi(appconfig.GetAppSettings("ENCODED_DB_USER"));
 
-        private static string pwd = Encrypt.JieMi("ENCODED_DB_PASSWORD");
+        private static string pwd = Encrypt.JieMi(appconfig.GetAppSettings("ENCODED_DB_PASSWORD"));
 
         /// <summary>
         /// The static initializers run on the first use of this class; a missing setting passes

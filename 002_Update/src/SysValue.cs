@@ -20,6 +20,14 @@ namespace Update
         /// 系统名称
         /// 
         public static string programName;
+        /// 
+        /// 登录ID（由调用方设置）
+        /// 
+        public static string LandID;
+        /// 
+        /// 登录用户姓名（由调用方设置）
+        /// 
+        public static string FullName;
 
         /// <summary>
         /// If no program row is found, getAll returns null and the property reads here throw.
