@@ -143,6 +143,9 @@ namespace Tests
             Assert.Equal("停产", 物料信息表DAL.Get物料状态(1002));
             Assert.Equal("是", 物料信息表DAL.Get三包件(1001));
             Assert.Equal("是", 物料信息表DAL.Get总部专用(1002));
+            Assert.Null(物料信息表DAL.Get物料状态(1003));
+            Assert.Null(物料信息表DAL.Get三包件(1003));
+            Assert.Null(物料信息表DAL.Get总部专用(1003));
             var board = Assert.Single(物料信息表DAL.ListAll("主板"));
             Assert.Equal(1001.0, board.商品内码);
             Assert.Equal(120.50m, board.内核价);

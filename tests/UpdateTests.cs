@@ -125,6 +125,8 @@ namespace Tests
             Assert.Equal("127.0.0.1,1188", autoCmd.DDNS_port("localhost"));
             Assert.Equal("localhost,1188", autoCmd.DDNS("localhost,1188"));
             Assert.Equal("db host,1188", autoCmd.DDNS_port("db host"));
+            Assert.Equal("no-such-host.invalid", autoCmd.DDNS("no-such-host.invalid"));
+            Assert.Equal("no-such-host.invalid,1188", autoCmd.DDNS_port("no-such-host.invalid"));
         }
 
         [Fact]

@@ -120,17 +120,17 @@ namespace FuWuShangXiTong
         /// </summary>
         public static string Get物料状态(double ID)
         {
-            return (string)SQL_DbHelper.ExecuteScalar("select 物料状态 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID));
+            return (string)Tool.FromDbValue(SQL_DbHelper.ExecuteScalar("select 物料状态 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID)));
         }
 
         public static string Get三包件(double ID)
         {
-            return (string)SQL_DbHelper.ExecuteScalar("select 三包件 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID));
+            return (string)Tool.FromDbValue(SQL_DbHelper.ExecuteScalar("select 三包件 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID)));
         }
 
         public static string Get总部专用(double ID)
         {
-            return (string)SQL_DbHelper.ExecuteScalar("select 总部专用 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID));
+            return (string)Tool.FromDbValue(SQL_DbHelper.ExecuteScalar("select 总部专用 from 物料信息表 where 商品内码=@ID", new SqlParameter("@ID", ID)));
         }
 
         /// <summary>

@@ -165,8 +165,10 @@ namespace Update
                 autoCmd a = new autoCmd();
                 string sTR_DNSip = a.RunCmd("nslookup " + ServerIP + " ns1.oray.net");
                 // Takes the last "Address:" line, skipping the resolver's own address printed
-                // first; the 10 skips the label plus two spaces.
+                // first; the 10 skips the label plus two spaces. When the resolver's line is the only
+                // one (no answer, or several under "Addresses:"), the name is used as given.
                 int x = sTR_DNSip.LastIndexOf("Address:") + 10;
+                if (x - 10 == sTR_DNSip.IndexOf("Address:")) return ServerIP;
                 _exDNSip = sTR_DNSip.Substring(x, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0];
             }
             catch
@@ -192,6 +194,7 @@ namespace Update
                 autoCmd a = new autoCmd();
                 string sTR_DNSip = a.RunCmd("nslookup " + ServerIP + " ns1.oray.net");
                 int x = sTR_DNSip.LastIndexOf("Address:") + 10;
+                if (x - 10 == sTR_DNSip.IndexOf("Address:")) return ServerIP + ",1188";
                 _exDNSip = sTR_DNSip.Substring(x, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0] + ",1188";
             }
             catch
