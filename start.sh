@@ -2,9 +2,9 @@
 # Starts on this machine what the project talks to, runs the command given to it with stubs/ on PATH
 # (for the cmd.exe and nslookup stand-ins), then stops what it started, by process id:
 # - a private MariaDB on 127.0.0.1 port 1188 with two databases: chengxu, the program registry
-#   (002_Update/schema.sql and sample.sql), and fuwushang, behind the SQL Server stand-in;
+#   (Update/schema.sql and sample.sql), and fuwushang, behind the SQL Server stand-in;
 # - the SQL Server stand-in (stubs/SqlServer) on 127.0.0.2 port 1188, which creates its tables
-#   from 001_FuWuShangXiTong/schema.sql and loads 001_FuWuShangXiTong/sample.sql;
+#   from FuWuShangXiTong/schema.sql and loads FuWuShangXiTong/sample.sql;
 # - the IP look-up stand-in (stubs/ipchaxun.py) on 127.0.0.1 port 8188.
 # Usage: bash start.sh COMMAND [ARGUMENT...]
 set -euo pipefail
@@ -41,10 +41,10 @@ GRANT ALL ON chengxu.* TO 'chengxu'@'127.0.0.1';
 CREATE USER 'fuwu'@'127.0.0.1' IDENTIFIED BY 'fw-1188';
 GRANT ALL ON fuwushang.* TO 'fuwu'@'127.0.0.1';
 SQL
-cat "$top/002_Update/schema.sql" "$top/002_Update/sample.sql" | mariadb --no-defaults --socket="$run/db.sock" -uroot chengxu
+cat "$top/Update/schema.sql" "$top/Update/sample.sql" | mariadb --no-defaults --socket="$run/db.sock" -uroot chengxu
 
 dotnet "$run/sqlserver/SqlServer.dll" 127.0.0.2 "Server=127.0.0.1;Port=1188;User ID=fuwu;Password=fw-1188;Database=fuwushang" \
-  "$top/001_FuWuShangXiTong/schema.sql" "$top/001_FuWuShangXiTong/sample.sql" &
+  "$top/FuWuShangXiTong/schema.sql" "$top/FuWuShangXiTong/sample.sql" &
 pids+=($!)
 python3 "$top/stubs/ipchaxun.py" 127.0.0.1 8188 2>"$run/ipchaxun.log" &
 pids+=($!)
