@@ -58,16 +58,15 @@ namespace FuWuShangXiTong
             // Descending string order puts the highest sequence first; ExecuteScalar takes only
             // that first row.
             sql += " order by 物料申请单号 desc";
-            object oj = SQL_DbHelper.ExecuteScalar(sql);
-            string a;
+            object lastID = SQL_DbHelper.ExecuteScalar(sql);
             // The date comes from the database server, not the client clock, so all clients build
             // IDs for the same day as the query above.
-            a = (string)SQL_DbHelper.ExecuteScalar("select CONVERT(varchar(12),getdate(),112)");   //数据库服务器日期
+            string serverDate = (string)SQL_DbHelper.ExecuteScalar("select CONVERT(varchar(12),getdate(),112)");   //数据库服务器日期
             // No ID exists yet for today, so numbering starts at 0001.
-            if (oj == null)
+            if (lastID == null)
             {
                 //当天没有申请单
-                WuLiaoShenQingID = "SQ" + a + "0001";
+                WuLiaoShenQingID = "SQ" + serverDate + "0001";
             }
             else
             {
@@ -75,7 +74,7 @@ namespace FuWuShangXiTong
                 // eight-digit date; for SQ202401150007 this gives 7, and the next ID is
                 // SQ202401150008. The read and later insert are separate steps, so two callers can
                 // receive the same ID.
-                WuLiaoShenQingID = "SQ" + a + (int.Parse(oj.ToString().Substring(10)) + 1).ToString("0000");
+                WuLiaoShenQingID = "SQ" + serverDate + (int.Parse(lastID.ToString().Substring(10)) + 1).ToString("0000");
             }
             return WuLiaoShenQingID;
         }
@@ -89,7 +88,7 @@ namespace FuWuShangXiTong
         {
             string sql = "insert into 物料申请明细表(物料申请单号,办事处编码,客户代码,BX单号,商品内码,申请备注,申请人,申请时间)";
             sql += "values(@物料申请单号,@办事处编码,@客户代码,@BX单号,@商品内码,@申请备注,@申请人,getdate())";
-            SqlParameter[] pmss ={
+            SqlParameter[] pms ={
                                   new SqlParameter("@物料申请单号",model.物料申请单号),
                                   new SqlParameter("@办事处编码",model.办事处编码),
                                   new SqlParameter("@客户代码",model.客户代码),
@@ -98,7 +97,7 @@ namespace FuWuShangXiTong
                                   new SqlParameter("@申请备注",model.申请备注),
                                   new SqlParameter("@申请人",model.申请人)
                               };
-            SQL_DbHelper.ExecuteNonQuery(sql, pmss);
+            SQL_DbHelper.ExecuteNonQuery(sql, pms);
         }
         #endregion
     }

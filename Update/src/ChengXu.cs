@@ -48,9 +48,7 @@ namespace Update
                 throw new Exception("程序ID重复，查出多条数据！");
             }
             //返回数据唯一
-            DataRow row = table.Rows[0];
-
-            return ToModel(row);
+            return ToModel(table.Rows[0]);
         }
 
         /// 

@@ -104,15 +104,14 @@ namespace Update
         /// 
         public static string StrToUnicode(string strA)
         {
-            string strB = strA;
             string outCode = "";
-            if (!string.IsNullOrEmpty(strB))
+            if (!string.IsNullOrEmpty(strA))
             {
-                for (int i = 0; i < strB.Length; i++)
+                for (int i = 0; i < strA.Length; i++)
                 {
                     // Each character becomes the marker plus lowercase hex with no padding, e.g.
                     // "A" becomes "//u41".
-                    outCode += "//u" + ((int)strB[i]).ToString("x");
+                    outCode += "//u" + ((int)strA[i]).ToString("x");
                 }
             }
             return outCode;
@@ -125,16 +124,16 @@ namespace Update
         /// 
         public static string UnicodeToStr(string strA)
         {
-            string strB = strA, outCode = "";
+            string outCode = "";
             //判断输入是否正确
-            if (strB.IndexOf(@"//", 0) < 0)
+            if (strA.IndexOf(@"//", 0) < 0)
             {
                 return "格式不正确！";
             }
-            if (!string.IsNullOrEmpty(strB))
+            if (!string.IsNullOrEmpty(strA))
             {
                 // Splitting on 'u' leaves an empty first element, so the loop starts at index 1.
-                string[] strCode = strB.Replace(@"//", "").Split(new char[] { 'u'});
+                string[] strCode = strA.Replace(@"//", "").Split(new char[] { 'u'});
 
                 try
                 {
@@ -163,10 +162,9 @@ namespace Update
         public static string StrToAsc(string strA)
         {
             string outCode = "";
-            string strB = strA;
-            for (int k = 0; k < strB.Length; k++)
+            for (int k = 0; k < strA.Length; k++)
             {
-                int i = strB[k];
+                int i = strA[k];
                 // Codes are joined with no separator, so the output cannot be split back reliably.
                 outCode += i.ToString();
             }
@@ -180,16 +178,15 @@ namespace Update
         /// 
         public static string JmStrToAsc(string strA)
         {
-            int ji = 1;
+            int position = 1;
             string outCode = "";
-            string strB = strA;
-            for (int k = 0; k < strB.Length; k++)
+            for (int k = 0; k < strA.Length; k++)
             {
                 // Example: 'A' (65) at position one gives (65+1)*5+1 = 331. Base64 characters
                 // always give three digits while the string stays under about 70 characters;
                 // longer input produces four-digit groups that JmAscToStr cannot read.
-                int i = (strB[k] + ji) * 5 + 1;
-                ji = ji + 1;
+                int i = (strA[k] + position) * 5 + 1;
+                position = position + 1;
                 outCode += i.ToString();
             }
             return outCode;
@@ -217,12 +214,12 @@ namespace Update
         {
             string outCode = "";
             //剪切出的长度
-            int xx = strA.Length / 3;
-            for (int i = 0; i < xx; i++)
+            int count = strA.Length / 3;
+            for (int i = 0; i < count; i++)
             {
                 // Reverses JmStrToAsc: (331-1)/5-1 = 65 for the first group.
-                char O = (char)((int.Parse(strA.Substring(i * 3, 3)) - 1) / 5 - (i + 1));
-                outCode += O;
+                char ch = (char)((int.Parse(strA.Substring(i * 3, 3)) - 1) / 5 - (i + 1));
+                outCode += ch;
             }
             return outCode;
         }
@@ -259,8 +256,7 @@ namespace Update
         {
             System.Security.Cryptography.MD5CryptoServiceProvider md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
             // Gives 32 uppercase hex digits, unlike the lowercase form of StrToMd5_32.
-            string t2 = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ConvertString))).Replace("-", "");
-            return t2;
+            return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ConvertString))).Replace("-", "");
         }
 
         /// 
@@ -271,8 +267,7 @@ namespace Update
         public static string MD5JiaMi(string ConvertString)
         {
             System.Security.Cryptography.MD5CryptoServiceProvider md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
-            string t2 = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ConvertString + "@ralrilio.org@20170219"))).Replace("-", "");
-            return t2;
+            return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(ConvertString + "@ralrilio.org@20170219"))).Replace("-", "");
         }
 
         #endregion

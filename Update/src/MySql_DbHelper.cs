@@ -10,12 +10,6 @@ namespace Update
     /// 
     public class MySql_DbHelper
     {
-        private static string InitialCatalog;
-        private static string userid;
-        private static string Password;
-
-        private static string ServerIP;
-        private static string connectionString;
         /// 
         /// 数据库连接字符
         /// 
@@ -97,15 +91,10 @@ namespace Update
         /// 
         private static void AutoMySqlconnStr()
         {
-            InitialCatalog = dbName;
-            userid = User;
-            Password = pwd;
             // The host is resolved by DDNS before use; an unresolvable name is used as given.
-            ServerIP = autoCmd.DDNS(DataSource);
             // Pooling is turned off, so every helper call opens a new physical connection on port
             // 1188.
-            connectionString = "server=" + ServerIP + ";user id=" + userid + ";password=" + Password + ";database=" + InitialCatalog + ";pooling = false; CharSet=utf8;port=1188";
-            MySqlconnStr = connectionString;
+            MySqlconnStr = "server=" + autoCmd.DDNS(DataSource) + ";user id=" + User + ";password=" + pwd + ";database=" + dbName + ";pooling = false; CharSet=utf8;port=1188";
         }
 
 

@@ -35,8 +35,7 @@ namespace Update
         public static void ChengXu1()
         {
             //程序路径
-            ChengXuDAL chdal = new ChengXuDAL();
-            ChengXu ch = chdal.getAll();
+            ChengXu ch = new ChengXuDAL().getAll();
             url = ch.程序帮助URL;
             programName = ch.程序名称;
         }

@@ -45,8 +45,7 @@ namespace Update
         {
             // Split on both ';' and '=' gives alternating keys and values, so index 5 is the third
             // value; the key order must be server, database, user id, password.
-            strA=strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[5];
-            return strA;
+            return strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[5];
         }
         /// 
         /// 将数据连接字符串的password去除
@@ -55,8 +54,7 @@ namespace Update
         /// 
         public static string GetSqlPassword(string strA)
         {
-            strA = strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[7];
-            return strA;
+            return strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[7];
         }
         /// 
         /// 将数据连接字符串的Data Source(SQL服务器)去除
@@ -65,8 +63,7 @@ namespace Update
         /// 
         public static string GetSqlHost(string strA)
         {
-            strA=strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[1];
-            return strA;
+            return strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[1];
         }
 
         /// 
@@ -76,8 +73,7 @@ namespace Update
         /// 
         public static string GetSqlDbName(string strA)
         {
-            strA=strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[3];
-            return strA;
+            return strA.Split(new string[] { ";", "=" }, StringSplitOptions.RemoveEmptyEntries)[3];
         }
     }
 }

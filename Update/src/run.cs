@@ -153,7 +153,7 @@ namespace Update
         ///  
         public static string DDNS(string ServerIP)
         {
-            string _exDNSip = null;
+            string resolvedIP = null;
             // Anything that is not a plain host name, such as an address with a port or comma, is
             // returned unchanged and never reaches the shell.
             if (!IsHostName(ServerIP))
@@ -162,20 +162,19 @@ namespace Update
             }
             try
             {
-                autoCmd a = new autoCmd();
-                string sTR_DNSip = a.RunCmd("nslookup " + ServerIP + " ns1.oray.net");
+                string nslookupOutput = new autoCmd().RunCmd("nslookup " + ServerIP + " ns1.oray.net");
                 // Takes the last "Address:" line, skipping the resolver's own address printed
                 // first; the 10 skips the label plus two spaces. When the resolver's line is the only
                 // one (no answer, or several under "Addresses:"), the name is used as given.
-                int x = sTR_DNSip.LastIndexOf("Address:") + 10;
-                if (x - 10 == sTR_DNSip.IndexOf("Address:")) return ServerIP;
-                _exDNSip = sTR_DNSip.Substring(x, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0];
+                int ipStart = nslookupOutput.LastIndexOf("Address:") + 10;
+                if (ipStart - 10 == nslookupOutput.IndexOf("Address:")) return ServerIP;
+                resolvedIP = nslookupOutput.Substring(ipStart, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0];
             }
             catch
             {
-                _exDNSip = ServerIP;
+                resolvedIP = ServerIP;
             }
-            return _exDNSip;
+            return resolvedIP;
         }
 
         /// 
@@ -183,7 +182,7 @@ namespace Update
         ///  
         public static string DDNS_port(string ServerIP)
         {
-            string _exDNSip = null;
+            string resolvedIP = null;
             if (!IsHostName(ServerIP))
             {
                 // The port 1188 is appended as ",1188" on every path, including the fallback.
@@ -191,17 +190,16 @@ namespace Update
             }
             try
             {
-                autoCmd a = new autoCmd();
-                string sTR_DNSip = a.RunCmd("nslookup " + ServerIP + " ns1.oray.net");
-                int x = sTR_DNSip.LastIndexOf("Address:") + 10;
-                if (x - 10 == sTR_DNSip.IndexOf("Address:")) return ServerIP + ",1188";
-                _exDNSip = sTR_DNSip.Substring(x, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0] + ",1188";
+                string nslookupOutput = new autoCmd().RunCmd("nslookup " + ServerIP + " ns1.oray.net");
+                int ipStart = nslookupOutput.LastIndexOf("Address:") + 10;
+                if (ipStart - 10 == nslookupOutput.IndexOf("Address:")) return ServerIP + ",1188";
+                resolvedIP = nslookupOutput.Substring(ipStart, 15).Split(new char[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)[0] + ",1188";
             }
             catch
             {
-                _exDNSip = ServerIP + ",1188";
+                resolvedIP = ServerIP + ",1188";
             }
-            return _exDNSip;
+            return resolvedIP;
         }
 
         /// 
