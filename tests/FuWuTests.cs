@@ -16,7 +16,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_customers_are_found_by_login_id_and_code()
+        public void Customers_are_found_by_login_id_and_code()
         {
             var customer = 客户档案DAL.GetByUserId("zhangsan");
             Assert.Equal("C001", customer.客户代码);
@@ -26,7 +26,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_unknown_gives_null_and_a_login_id_held_twice_throws()
+        public void Unknown_customer_gives_null_and_a_login_id_held_twice_throws()
         {
             Assert.Null(客户档案DAL.GetByUserId("nobody"));
             Assert.Null(客户档案DAL.GetBy客户代码("C999"));
@@ -34,7 +34,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F2_customer_changes_are_stored()
+        public void Customer_changes_are_stored()
         {
             客户档案DAL.Update密码("C002", "新密码");
             客户档案DAL.Update收货地址("C002", "深圳市南山区粤海街道9号");
@@ -48,14 +48,14 @@ namespace Tests
         }
 
         [Fact]
-        public void F3_office_by_code()
+        public void Office_is_found_by_code()
         {
             Assert.Equal("广州办事处", 部门DAL.GetByDepartmentID("GZ01").办事处);
             Assert.Null(部门DAL.GetByDepartmentID("XX99"));
         }
 
         [Fact]
-        public void F4_login_is_recorded_with_this_machine()
+        public void Login_is_recorded_with_this_machine()
         {
             SysValue.ChengXu1();
             var customer = 客户档案DAL.GetByUserId("zhangsan");
@@ -77,10 +77,10 @@ namespace Tests
         }
 
         [Fact]
-        public void F5_operation_is_logged()
+        public void Operation_is_logged()
         {
             SysValue.ChengXu1();
-            string content = "F5 " + Guid.NewGuid();
+            string content = "test " + Guid.NewGuid();
             程序操作日志DAL.Insert("张三", content);
             var row = SQL_DbHelper.ExecuteDataTable("select * from 程序操作日志 where 操作内容=@c", new SqlParameter("@c", content)).Rows[0];
             Assert.Equal("服务商系统", row["程序名称"]);
@@ -90,12 +90,12 @@ namespace Tests
         }
 
         [Fact]
-        public void F6_material_request_numbers_count_up_within_the_day()
+        public void Material_request_numbers_count_up_within_the_day()
         {
             string today = "SQ" + DateTime.Today.ToString("yyyyMMdd");
             string first = 物料申请明细表DAL.GetWuLiaoShenQingID();
             Assert.Equal(today + "0001", first);
-            物料申请明细表DAL.Insert(new 物料申请明细表 { 物料申请单号 = first, 办事处编码 = "GZ01", 客户代码 = "C003", BX单号 = "BX900", 商品内码 = 1003, 申请备注 = "F6", 申请人 = "王五" });
+            物料申请明细表DAL.Insert(new 物料申请明细表 { 物料申请单号 = first, 办事处编码 = "GZ01", 客户代码 = "C003", BX单号 = "BX900", 商品内码 = 1003, 申请备注 = "test", 申请人 = "王五" });
             Assert.Equal(today + "0002", 物料申请明细表DAL.GetWuLiaoShenQingID());
             var row = SQL_DbHelper.ExecuteDataTable("select * from 物料申请明细表 where 物料申请单号=@id", new SqlParameter("@id", first)).Rows[0];
             Assert.Equal(1003.0, row["商品内码"]);
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F7_address_picker_goes_province_city_district_street()
+        public void Address_picker_goes_province_city_district_street()
         {
             Assert.Equal(new[] { "广东省", "湖南省" }, Column(城市地址表DAL.getall省()));
             Assert.Equal(new[] { "广州市", "深圳市" }, Column(城市地址表DAL.getAll市("广东省")));
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F7_nothing_matching_gives_null()
+        public void Address_picker_gives_null_when_nothing_matches()
         {
             var dal = new 城市地址表DAL();
             Assert.Null(城市地址表DAL.getAll市("无此省"));
@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F8_parts_catalogue_lists_only_valid_items()
+        public void Parts_catalogue_lists_only_valid_items()
         {
             Assert.Equal(new[] { "电视配件" }, Column(物料信息表DAL.getall商品类型()));
             Assert.Equal(new[] { "电路板", "附件" }, Column(物料信息表DAL.getAll上级分类("电视配件")));
@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F8_search_by_name_or_code_in_one_category_or_all()
+        public void Search_by_name_or_code_in_one_category_or_all()
         {
             Assert.Equal("ZB-32A", Assert.Single(物料信息表DAL.ListAll("", "主板")).商品代码);
             Assert.Equal(2, 物料信息表DAL.ListAll("", "32A").Length);
@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F9_customer_reports_filter_what_their_names_say()
+        public void Customer_reports_filter_what_their_names_say()
         {
             Assert.Equal(new[] { "TM0001" }, 查询类.get车间在库整机("C001").Rows.Cast<DataRow>().Select(r => r["自编条码"]));
             Assert.Equal(new[] { "TM0002", "TM0001" }, 查询类.getALL车间整机("C001").Rows.Cast<DataRow>().Select(r => r["自编条码"]));
@@ -174,7 +174,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F9_a_customer_with_nothing_gets_null()
+        public void Reports_of_a_customer_with_nothing_are_null()
         {
             Assert.Null(查询类.getALL车间整机("C002"));
             Assert.Null(查询类.getALL车间板("C002"));

@@ -14,7 +14,7 @@ namespace Tests
     public class UpdateTests
     {
         [Fact]
-        public void U1_program_info_is_loaded_from_the_registry()
+        public void Program_info_is_loaded_from_the_registry()
         {
             SysValue.ChengXu1();
             Assert.Equal("服务商系统", SysValue.programName);
@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U1_program_row_missing_gives_null_and_held_twice_throws()
+        public void Program_row_missing_gives_null_and_held_twice_throws()
         {
             string own = MySql_DbHelper.programID;
             string other = Guid.NewGuid().ToString();
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U2_update_addresses_of_this_program()
+        public void Update_addresses_of_this_program()
         {
             var table = ChengXuDAL.GetChengXuLuJing();
             Assert.Equal(2, table.Rows.Count);
@@ -54,19 +54,19 @@ namespace Tests
         }
 
         [Fact]
-        public void U3_mysql_helper_writes_and_reads_with_parameters()
+        public void MySql_helper_writes_and_reads_with_parameters()
         {
             string id = Guid.NewGuid().ToString();
             Assert.Equal(1, MySql_DbHelper.ExecuteNonQuery("insert into T_程序更新地址表 (程序ID, 文件名称) values (@id, @name)",
-                new MySqlParameter("@id", id), new MySqlParameter("@name", "U3.dll")));
-            Assert.Equal("U3.dll", MySql_DbHelper.ExecuteScalar("select 文件名称 from T_程序更新地址表 where 程序ID=@id", new MySqlParameter("@id", id)));
+                new MySqlParameter("@id", id), new MySqlParameter("@name", "helper.dll")));
+            Assert.Equal("helper.dll", MySql_DbHelper.ExecuteScalar("select 文件名称 from T_程序更新地址表 where 程序ID=@id", new MySqlParameter("@id", id)));
             var table = MySql_DbHelper.ExecuteDataTable("select * from T_程序更新地址表 where 程序ID=@id", new MySqlParameter("@id", id));
             Assert.Equal(1, table.Rows.Count);
-            Assert.Equal("U3.dll", table.Rows[0]["文件名称"]);
+            Assert.Equal("helper.dll", table.Rows[0]["文件名称"]);
         }
 
         [Fact]
-        public void U4_encodings_give_back_what_they_were_given()
+        public void Encodings_give_back_what_they_were_given()
         {
             Assert.Equal("localhost", Encrypt.JieMi(Encrypt.JiaMi("localhost")));
             Assert.Equal("服务商 V1", Encrypt.DecodeBase64(Encrypt.EncodeBase64("服务商 V1")));
@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U4_bad_input_follows_each_decoders_rule()
+        public void Bad_input_follows_each_decoders_rule()
         {
             Assert.Equal("格式不正确！", Encrypt.UnicodeToStr("no marker"));
             Assert.NotEqual("", Encrypt.UnicodeToStr("//uzz"));
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U5_digests_are_32_hex_digits()
+        public void Digests_are_32_hex_digits()
         {
             // MD5("") has bytes below 0x10 (00, 04, 09), each still two digits.
             Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", Encrypt.StrToMd5_32(""));
@@ -97,18 +97,18 @@ namespace Tests
         }
 
         [Fact]
-        public void U6_app_settings_are_read_and_written()
+        public void App_settings_are_read_and_written()
         {
             Assert.StartsWith("Data Source=", appconfig.GetAppSettings("SQLconnStr"));
             Assert.Null(appconfig.GetAppSettings("no such key"));
             // Mono's RefreshSection reloads nothing, so the saved value is read back from the file.
             string value = Guid.NewGuid().ToString();
-            appconfig.UpdateAppSettings("U6", value);
-            Assert.Equal(value, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["U6"].Value);
+            appconfig.UpdateAppSettings("TestSetting", value);
+            Assert.Equal(value, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["TestSetting"].Value);
         }
 
         [Fact]
-        public void U7_commands_and_programs_run()
+        public void Commands_and_programs_run()
         {
             Assert.Contains("hello cmd", new autoCmd().RunCmd("echo hello cmd"));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U8_host_names_resolve_through_nslookup()
+        public void Host_names_resolve_through_nslookup()
         {
             Assert.Equal("127.0.0.1", autoCmd.DDNS("localhost"));
             Assert.Equal("127.0.0.1,1188", autoCmd.DDNS_port("localhost"));
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U9_database_values_and_connection_string_parts()
+        public void Database_values_and_connection_string_parts()
         {
             Assert.Null(Tool.FromDbValue(DBNull.Value));
             Assert.Equal(DBNull.Value, Tool.ToDbValue(null));
